@@ -114,24 +114,24 @@ public class CameraTracksShip : MonoBehaviour {
 
 	public void setMetNum()
 	{
-		// Higher score bands raise speed and shift to later meteors. Exactly 100, 200 or 300, or
-		// 400 and up, match no branch and keep the previous values.
+		// Higher score bands raise speed and shift to later meteors. 400 and up match no branch and
+		// keep the previous values.
 		if(score< 100)
 		{  
 			lowMet = 0;
 			highMet =5;
 		}
-		else if(score >100 && score < 200)
+		else if(score >=100 && score < 200)
 		{  movementSpeed = 6f;
 			lowMet = 4;
 			highMet = 10;
 		}
-		else if(score >200 && score < 300)
+		else if(score >=200 && score < 300)
 		{   movementSpeed = 7f;
 			lowMet =9;
 			highMet =15;
 		}
-		else if(score >300 && score <400 )
+		else if(score >=300 && score <400 )
 		{   movementSpeed = 8f;
 			lowMet =15;
 			highMet =20;

@@ -323,7 +323,7 @@ public class ShipScript : MonoBehaviour {
 
 		
 		// This check runs first, so a new high score never reports an achievement. Below it, only
-		// the highest threshold reached is reported, and a score of exactly 50 reports none.
+		// the highest threshold reached is reported.
 		if (CameraTracksShip.HighScore == CameraTracksShip.score) 
 		{			
 			textPerformance.GetComponent<Text>().text = "NEW HIGH SCORE :D";
@@ -373,7 +373,7 @@ public class ShipScript : MonoBehaviour {
 			imgStar.GetComponent<Image>().sprite = bronzeSprite;
 
 
-			if (CameraTracksShip.score > 50) 
+			if (CameraTracksShip.score >= 50) 
 			{
 				Social.ReportProgress ("YOUR_ACHIEVEMENT_ID_50",100.0f, (bool success) => {
 					// handle success or failure
@@ -480,48 +480,9 @@ public class ShipScript : MonoBehaviour {
 	public void playAVideo()
 	{
 
-		ShowOptions options = new ShowOptions();
-
-		options.pause=true;
-		
-		options.resultCallback = result => {
-			switch (result)
-			{
-				
-			case ShowResult.Finished:
-			                              
-				CameraTracksShip.coins += 200;
-				
-				PlayerPrefs.SetInt("coins", CameraTracksShip.coins);
-				
-				PlayerPrefs.Save ();
-
-				textcoins.GetComponent<Text>().text = "" + CameraTracksShip.coins;
-				
-				break;
-				
-			case ShowResult.Skipped:
-
-				
-				
-				
-				break;
-				
-			case ShowResult.Failed:
-				
-				//Video Not Available;
-				
-				gameOverCanObj.SetActive(false);
-				checknetObject.SetActive(true);
-				
-				break;
-			}
-		};
-		Advertisement.Show(null, options);
-
 			if (Advertisement.isReady()) {
 				
-				options = new ShowOptions();
+				ShowOptions options = new ShowOptions();
 				options.pause=true;
 				
 				options.resultCallback = result => {

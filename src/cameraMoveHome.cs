@@ -80,6 +80,8 @@ public class cameraMoveHome : MonoBehaviour {
 				
 			}
 		});
+
+		SoomlaStore.Initialize(new coinAssests());
 	}
 	
 	void FixedUpdate()
