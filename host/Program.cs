@@ -241,8 +241,11 @@ public static class Host
 		case "click":
 			// A UI button calls a public method of the scene's script.
 			foreach (MonoBehaviour b in GameObject.scene.Where (g => g.activeInHierarchy).SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ())
-				if (b.GetType ().GetMethod (w[1]) != null)
-					b.GetType ().GetMethod (w[1]).Invoke (b, null);
+			{
+				MethodInfo m = b.GetType ().GetMethod (w[1]);
+				if (m != null)
+					m.Invoke (b, null);
+			}
 			break;
 		case "ads":
 			Advertisement.ready = w[1] == "unity";
@@ -273,14 +276,15 @@ public static class Host
 			Image i = g.GetComponent<Image> ();
 			SpriteRenderer r = g.GetComponent<SpriteRenderer> ();
 			AudioSource a = g.GetComponent<AudioSource> ();
+			BoxCollider2D box = g.GetComponent<BoxCollider2D> ();
 			if (t != null)
 				Console.WriteLine (g.name + ": " + t.text);
 			if (i != null && i.sprite != null)
 				Console.WriteLine (g.name + " image: " + i.sprite.name);
 			if (r != null)
 				Console.WriteLine (g.name + ": " + (r.sprite == null ? "blank" : r.sprite.name) + " at " + g.transform.position + (r.color.Equals (Color.red) ? " red" : ""));
-			if (r != null && g.tag != "background" && g.GetComponent<BoxCollider2D> () != null)
-				Console.WriteLine (g.name + " collider: size " + g.GetComponent<BoxCollider2D> ().size + " centre " + g.GetComponent<BoxCollider2D> ().center);
+			if (r != null && g.tag != "background" && box != null)
+				Console.WriteLine (g.name + " collider: size " + box.size + " centre " + box.center);
 			if (g.GetComponent<Camera> () != null)
 				Console.WriteLine ("camera at " + g.transform.position);
 			if (a != null)
