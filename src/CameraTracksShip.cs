@@ -41,6 +41,10 @@ public class CameraTracksShip : MonoBehaviour {
 			audio.mute=true;
 		}
 		HighScore = PlayerPrefs.GetInt ("HighScore", 0);
+		// The statics outlive the scene, so each run starts again from rest.
+		score = 0;
+		movementSpeed = 5f;
+		isPlayerAlive = false;
 		Screen.orientation =ScreenOrientation.Portrait;
 		Screen.autorotateToPortrait = false;  
 		Screen.autorotateToPortraitUpsideDown = false;  

@@ -114,7 +114,7 @@ public class GameTests
 	[Fact]
 	public void RunInLevel1 ()
 	{
-		string[] s = Play ("noofShip=3", "touch play", "touch ship", "tick 105", "drag 340 400", "tile", "pass", "escape");
+		string[] s = Play ("noofShip=3", "touch play", "touch ship", "tick 105", "drag 340 400", "tile", "pass", "escape", "touch play", "tick 50");
 		Assert.Contains ("ship collider: size (2.5, 0.6) centre (0, -0.7)", s[1]);
 		Assert.Contains ("showing: hint hand powerUps\n", s[1]);
 		Assert.Contains ("showing: \n", s[2]);
@@ -126,6 +126,7 @@ public class GameTests
 		Assert.DoesNotContain ("Meteor02:", s[6]);
 		Assert.Matches (@"Meteor0[1-5]\(Clone\)", s[6]);
 		Assert.Contains ("== Home", s[7]);
+		Assert.Contains ("camera at (0, 0, -10)", s[9]);
 	}
 
 	[Fact]
@@ -198,7 +199,8 @@ public class GameTests
 	public void MeteorBandsFromTheirBoundsAndSpacing ()
 	{
 		float[] sizes = { 9, 8, 8, 8, 7, 9, 9, 6, 10, 8, 10, 6, 10, 7, 8, 8, 8, 10, 11, 8 };
-		string[] s = Play ("", "touch play", "touch ship", "tick 1005", "pass", "tick 830", "pass", "tick 714", "pass", "tick 100");
+		string[] s = Play ("", "touch play", "touch ship", "tick 1005", "pass", "tick 830", "pass", "tick 714", "pass", "tick 100",
+			"hit", "click PlayAgain", "touch ship", "tick 100");
 		float y = 24, half = 4;
 		for (int band = 1; band <= 3; band++)
 		{
@@ -212,6 +214,8 @@ public class GameTests
 			Assert.Equal (y, float.Parse (m.Groups[2].Value), 2);
 		}
 		Assert.Equal (CameraY (s[8]) + 16, CameraY (s[9]), 1);
+		Assert.Contains ("label: 0\n", s[12]);
+		Assert.Equal (10, CameraY (s[13]), 1);
 	}
 
 	[Fact]
