@@ -167,7 +167,7 @@ public class ShipScript : MonoBehaviour {
 			Debug.Log("shield used");
 			CameraTracksShip.movementSpeed = 14.0f ;
 			isPlayerImmune = true;
-			StartCoroutine (Example());
+			StartCoroutine (EndShield());
 
 		}
 
@@ -177,21 +177,21 @@ public class ShipScript : MonoBehaviour {
 	/// After 4 seconds the shield and speed boost end, then immunity lasts 2 more, so meteors are
 	/// ignored for 6 seconds in all.
 	/// </summary>
-	IEnumerator Example() {
+	IEnumerator EndShield() {
 		
 		yield return new WaitForSeconds(4);
 		imgPower.SetActive(false);
 		shieldObj.SetActive (false);
 		CameraTracksShip.movementSpeed = 5.0f ;
 
-		StartCoroutine (Example1());
+		StartCoroutine (EndImmunity());
 
 		
 
 		
 	}
 
-	IEnumerator Example1() {
+	IEnumerator EndImmunity() {
 		yield return new WaitForSeconds(2);
 		isPlayerImmune = false;
 
